@@ -59,7 +59,7 @@ public class Scene
     public Text[] Cells() => Enumerable.Range(0, panel.childCount).Select(panel.GetChild).Where(cell => cell.gameObject.activeSelf)
         .Select(cell => cell.GetChild(0).GetComponent<Text>()).ToArray();
 
-    // Runs the frame that brings the time up to the input, with the input in it.
+    // Runs the frame that brings the time up to the input, then a frame with the input in it.
     public void Play(string line, float deltaTime)
     {
         string[] words = line.Trim().Split(' ', 2);
@@ -70,7 +70,8 @@ public class Scene
             "size" => () => sizeField.onEndEdit.Invoke(sizeField.text = words.Length > 1 ? words[1] : ""),
             _ => () => Cells().FirstOrDefault(text => text.text == words[0])?.transform.parent.gameObject.GetComponent<IPointerDownHandler>().OnPointerDown(new PointerEventData()),
         };
-        Engine.Frame(deltaTime, input, words[0] == "space" ? [KeyCode.Space] : []);
+        Engine.Frame(deltaTime);
+        Engine.Frame(0, input, words[0] == "space" ? [KeyCode.Space] : []);
     }
 
     public string Screen()

@@ -2,6 +2,7 @@
 // their copies. It plays no sound: a played clip is printed.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine;
@@ -23,9 +24,9 @@ public class Object
         var copies = new Dictionary<Object, Object>();
         GameObject copy = GameObject.Copy(original, parent, copies);
         // References into the copied hierarchy are pointed at the copies.
-        foreach (Object value in copies.Values)
+        foreach (Component value in copies.Values.OfType<Component>())
         {
-            for (Type type = value.GetType(); value is Component && type != typeof(Component); type = type.BaseType)
+            for (Type type = value.GetType(); type != typeof(Component); type = type.BaseType)
             {
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {

@@ -13,7 +13,7 @@ public class MyGrid : MonoBehaviour, IPointerDownHandler
 
     [Header("音效")]
     [SerializeField] private AudioSource audioSource = null;
-    [SerializeField] private float minPitch = -1;
+    [SerializeField] private float minPitch = 0.5f;
     [SerializeField] private float maxPitch = 2;
     [SerializeField] private float minVolume = 0.5f;
     [SerializeField] private float maxVolume = 0.8f;
@@ -54,7 +54,8 @@ public class MyGrid : MonoBehaviour, IPointerDownHandler
 
     void PlaySound(AudioClip clip)
     {
-        // Pitch is drawn from -1 to 2 by default, so a negative value can play the clip backwards.
+        // Pitch is drawn from 0.5 to 2 by default, an octave either side of the clip's own pitch, so
+        // every tap stays audible.
         audioSource.pitch = Random.Range(minPitch, maxPitch);
         // Volume varies between 0.5 and 0.8 by default so repeated taps sound less alike.
         audioSource.PlayOneShot(clip, Random.Range(minVolume, maxVolume));
